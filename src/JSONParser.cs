@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using SimpleJSON;
 using UnityEngine.UI;
 
@@ -80,7 +79,7 @@ public class JSONParser : MonoBehaviour {
         Debug.Log("<color=yellow>Scarico il DB:</color> " + url2download);
         // The callback runs inside GetText, so returned_text is only read after this yield has
         // finished.
-        yield return StartCoroutine(solraTia.solraTia.instance.GetText(url2download, (string value) =>
+        yield return StartCoroutine(gg_WEB_REQUEST.gg_WebRequest.instance.GetText(url2download, (string value) =>
         {
             returned_text = value;
         }));

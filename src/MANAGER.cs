@@ -588,6 +588,7 @@ public class MANAGER : MonoBehaviour
 
 	private void UpdateOrigin(OVRInput.Controller controller, GameObject controllerObject) {
 		m_CurrentOrigin = controllerObject.transform;
+		goCurrentController = controllerObject;
 
 		// Touchpad or None counts as no controller, so gaze input is used; the origin is still
 		// taken from the sent object.
