@@ -247,6 +247,7 @@ namespace UnityEngine
         /// <summary>Drops everything, as loading a new scene does.</summary>
         public static void Reset()
         {
+            foreach (var root in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(root);
             objects.Clear();
             behaviours.Clear();
             pendingDestroy.Clear();
