@@ -114,6 +114,7 @@ public class Item_Mgr : MonoBehaviour
             // devo importare le texture come sprites, ma queste poi non mi funzionano con il material. E'
             // quindi meglio utilizzareare la texture e salvare la texture.
             m_texture = m_sprite.texture;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(myItem.local_cover_path));
             System.IO.File.WriteAllBytes(myItem.local_cover_path, m_sprite.texture.EncodeToJPG());
 
             // salvo il timestamp

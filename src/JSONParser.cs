@@ -37,7 +37,9 @@ public class JSONParser : MonoBehaviour {
     static  string URL_TEST_DB = "db/test/db.json";
     public bool dbReady;
 
-    public db_data myDB;
+    // Starts as an empty catalogue with the default background, so a first start with no
+    // catalogue still builds an empty hall.
+    public db_data myDB = new db_data { homeBgDefault = true };
     #endregion
 
     #region FLOW

@@ -88,9 +88,8 @@ public class MenuOrdina : MonoBehaviour {
 
         if (Input.GetKeyDown(KeyCode.S))
         {
-            // GameObject does not implement IComparable, so this sort throws whenever it has two
-            // or more items to compare.
-            listaItems.Sort();
+            // Sorted by name, the "priority|id" key that LeggiItems lays the items out by.
+            listaItems.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
         }
     }
 }

@@ -35,6 +35,7 @@ public class background_Mgr : MonoBehaviour {
 
             yield return gg_WEB_REQUEST.gg_WebRequest.instance.GetTexture(AmazonS3Url.instance.prepareRequest(m_url), value => m_texture = value);
 
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(m_filePath));
             System.IO.File.WriteAllBytes(m_filePath, m_texture.EncodeToJPG());
             // The timestamp is written only after the file has been saved, so a failed write does
             // not mark the cache as current.
