@@ -171,6 +171,7 @@ public class Scene
         var cover = Child("Cover", root);
         cover.transform.localScale = Vector3.one * 2f;
         Set(item, "m_renderer", cover.AddComponent<Renderer>());
+        cover.GetComponent<Renderer>().sharedMaterial.name = name;
         var gaze = cover.AddComponent<HotspotVideoButtonGaze>();
         Set(gaze, "trGaze", s.reticle.transform);
         Fill(gaze, cover, "cvgIcon");
@@ -181,7 +182,8 @@ public class Scene
 
         var info = Fill(item, root, "goItemInfo")[0];
         info.transform.localPosition = new Vector3(0, -3, -2);
-        Fill(item, info, "txtTitolo", "txtSottotitolo", "txtDescrizione", "txtAltreInfo", "imgCategory", "imgDownloadProgress", "txtDownloadProgress", "goBtnDownloadDisabled");
+        Fill(item, info, "txtTitolo", "txtSottotitolo", "txtDescrizione", "txtAltreInfo", "imgCategory", "imgDownloadProgress", "txtDownloadProgress");
+        Fill(item, info, "goBtnDownloadDisabled")[0].AddComponent<Button>();
         var handlers = new Dictionary<string, string> {
             ["goBtnDownloadStart"] = "OnBtn_InfoDownloadStart", ["goBtnDownloadStop"] = "OnBtn_InfoDownloadStop",
             ["goBtnPlay"] = "OnBtn_InfoPlay", ["goBtnPlayStream"] = "OnBtn_InfoPlayStream",
@@ -346,5 +348,5 @@ public class Scene
         return sb.ToString();
     }
 
-    static string Name(Texture tex) => tex == null ? "none" : tex.name != "" ? tex.name : tex.width + "x" + tex.height;
+    public static string Name(Texture tex) => tex == null ? "none" : tex.name != "" ? tex.name : tex.width + "x" + tex.height;
 }
