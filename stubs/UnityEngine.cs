@@ -251,8 +251,6 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             pendingDestroy.Clear();
-            Time.frameCount = 0;
-            Time.time = 0;
             Application.quitRequested = false;
             loading = true;
         }
