@@ -278,12 +278,12 @@ public class Scene
     }
 
     /// <summary>Finds an object by name, or by a path of names such as "Waterfall/goBtnPlay";
-    /// an active one first.</summary>
+    /// an active one first, then a hidden one in a shown panel.</summary>
     public GameObject Find(string path)
     {
         var names = path.Split('/');
         return Engine.All.Where(go => go.name == names[^1] && Ancestors(go).Reverse().Select(a => a.name).Aggregate(0, (n, a) => n < names.Length - 1 && a == names[n] ? n + 1 : n) == names.Length - 1)
-                         .OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault() ?? throw new ArgumentException("no object " + path);
+                         .OrderBy(go => go.activeInHierarchy ? 0 : go.transform.parent?.gameObject.activeInHierarchy == true ? 1 : 2).FirstOrDefault() ?? throw new ArgumentException("no object " + path);
     }
 
     static IEnumerable<GameObject> Ancestors(GameObject go)
