@@ -15,6 +15,7 @@ namespace UnityEngine.Video
 
         string m_Url;
         [NonSerialized] Task<double> preparing;
+        [NonSerialized] bool playWhenReady;
         public float playbackSpeed = 1f;
         public float frameRate => 30f;
         public double length { get; private set; }
@@ -44,7 +45,6 @@ namespace UnityEngine.Video
             isPaused = false;
             if (isPrepared) isPlaying = true; else playWhenReady = true;
         }
-        [NonSerialized] bool playWhenReady;
 
         public void Pause() { isPlaying = false; isPaused = true; }
 

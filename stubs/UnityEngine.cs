@@ -222,7 +222,6 @@ namespace UnityEngine
         {
             if (routine == null) return;
             routine.done = true;
-            if (routine.waitFor is Coroutine nested && nested.routine is IEnumerator && routine.owner == nested.owner) StopCoroutine(nested);
         }
 
         public void StopAllCoroutines()
@@ -294,8 +293,7 @@ namespace UnityEngine
                     {
                         if (c.done) continue;
                         bool ready = c.waitFor is Coroutine nested ? nested.done
-                                   : c.waitFor is WaitForSeconds ? Time.time >= c.resumeAt
-                                   : c.frame < Time.frameCount;
+                                   : c.frame < Time.frameCount && (!(c.waitFor is WaitForSeconds) || Time.time >= c.resumeAt);
                         if (ready) { Step(c); progress = true; }
                     }
             }
