@@ -81,11 +81,9 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { name = source.name; values = new Dictionary<string, object>(source.values); }
         public void SetColor(string property, Color color) => values[property] = color;
-        public Color GetColor(string property) => values.TryGetValue(property, out var v) ? (Color)v : Color.white;
         public void SetTexture(string property, Texture texture) => values[property] = texture;
         public Texture GetTexture(string property) => values.TryGetValue(property, out var v) ? (Texture)v : null;
         public void SetFloat(string property, float value) => values[property] = value;
-        public float GetFloat(string property) => values.TryGetValue(property, out var v) ? (float)v : 0f;
     }
 
     public enum TextureFormat { RGBA32 = 4, ASTC_RGB_8x8 = 51, ASTC_8x8 = 51 }
@@ -122,8 +120,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
     public class Renderer : Component

@@ -110,8 +110,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => m_Parent; set => SetParent(value); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         /// <summary>Keeps the local values; activation follows the new parent.</summary>

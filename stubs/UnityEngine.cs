@@ -87,7 +87,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -135,7 +134,6 @@ namespace UnityEngine
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.BroadcastMessage(methodName, options);
     }
 
     public class Behaviour : Component
