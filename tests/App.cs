@@ -82,6 +82,13 @@ public sealed class App : IDisposable
         Assert.True(Shown("GALLERY"));
     }
 
+    /// <summary>Opens a video's info panel and plays it streamed from the bucket.</summary>
+    public void PlayStream(string title)
+    {
+        Do("click " + title, "click " + title + "/goBtnPlayStream");
+        Assert.True(Shown("PLAYER"));
+    }
+
     /// <summary>Opens a video's info panel and downloads it.</summary>
     public void Download(string title)
     {

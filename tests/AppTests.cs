@@ -14,8 +14,7 @@ public class AppTests
         Assert.False(Application.quitRequested);
 
         app.OpenGallery("1|HOTSPOT1");
-        app.Do("click Old Town", "click Old Town/goBtnPlayStream");
-        Assert.True(app.Shown("PLAYER"));
+        app.PlayStream("Old Town");
         app.Do("press back");
         Assert.False(app.scene.videoPlayer.isPlaying);
         Assert.True(app.Shown("GALLERY"));
@@ -101,8 +100,8 @@ public class AppTests
         app.Do("headset off", "wait 4.5", "headset on", "wait 1", "headset off", "wait 4.5");
         Assert.Equal("GALLERY", app.M._uiState);
 
-        app.Do("headset on", "click Old Town", "click Old Town/goBtnPlayStream");
-        Assert.True(app.Shown("PLAYER"));
+        app.Do("headset on");
+        app.PlayStream("Old Town");
         app.Do("headset off", "wait 5.5");
         Assert.Equal("PAUSE", app.M._uiState);
         Assert.False(app.scene.videoPlayer.isPlaying);

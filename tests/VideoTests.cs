@@ -122,8 +122,7 @@ public class VideoTests
     {
         using var app = new App().Start();
         app.OpenGallery("1|HOTSPOT1");
-        app.Do("click Old Town", "click Old Town/goBtnPlayStream");
-        Assert.True(app.Shown("PLAYER"));
+        app.PlayStream("Old Town");
         Assert.Equal(app.s3.Url + "res/videos/video2_1700000302.mp4", app.scene.videoPlayer.url);
         Assert.Equal(20.0, app.scene.videoPlayer.length, 3);
     }
@@ -133,8 +132,7 @@ public class VideoTests
         var app = new App().Start();
         app.Do("controller on");
         app.OpenGallery("1|HOTSPOT1");
-        app.Do("click Old Town", "click Old Town/goBtnPlayStream");
-        Assert.True(app.Shown("PLAYER"));
+        app.PlayStream("Old Town");
         return app;
     }
 
