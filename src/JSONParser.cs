@@ -93,16 +93,12 @@ public class JSONParser : MonoBehaviour {
             loadFromNet = false;
 
         } else { // Documento trovato 
-            // A reply containing "html" is taken as an error page, not JSON, and is not allowed to
-            // overwrite the cached copy. A JSON text that happens to contain the word is rejected
-            // as well.
-            if (!returned_text.Contains("html")){
+            // A reply that starts with a tag is taken as an error page, not JSON, and is not
+            // allowed to overwrite the cached copy.
+            if (!returned_text.TrimStart().StartsWith("<")){
                 if (Application.isEditor) {
                     Debug.Log("<color=green>Dati scaricati da WEB! e salvati in " + Application.persistentDataPath + "/SAVEDDATA/db.txt </color>");
                 }
-                // The cache is replaced before the text is parsed, so a reply that is not HTML but
-                // still fails to parse also becomes the fallback for the next run.
-                File.WriteAllText(Application.persistentDataPath + "/SAVEDDATA/db.txt", returned_text);
                 jsonData = returned_text;
             }
             else{
@@ -131,6 +127,11 @@ public class JSONParser : MonoBehaviour {
         // hotspots, items or galleries are caught and logged, but a failure in the top-level
         // fields aborts the coroutine here.
         yield return ParseMenuElements(jsonData);
+        // The cache is replaced only once the reply has parsed, so a broken reply keeps the
+        // previous copy as the fallback for the next run.
+        if (loadFromNet) {
+            File.WriteAllText(localFile, returned_text);
+        }
         dbReady = true;
     }
 
@@ -266,24 +267,26 @@ public class JSONParser : MonoBehaviour {
                         }
                         if (i.type != "gallery") {
                             // Expects a name like "video_123.mp4" and keeps "123". A name with no
-                            // "_" throws and the item is dropped.
-                            i.local_content_timestamp = itemString["remotePathGO"].Value.Split('_')[1].Split('.')[0];
+                            // "_" keeps the empty timestamp.
+                            if (itemString["remotePathGO"].Value.Split('_').Length > 1) {
+                                i.local_content_timestamp = itemString["remotePathGO"].Value.Split('_')[1].Split('.')[0];
+                            }
                         }
                         i.remote_cover_path = myDB.resourceBaseFolder + itemString["coverPath"].Value;
                         i.local_cover_path = i.local_folder + "/" + itemString["coverPath"].Value.Split('/')[itemString["coverPath"].Value.Split('/').Length - 1];
 
                         // Strips the "_<timestamp>" suffix so the local cover file keeps one name
                         // across versions. For example ".../cover_17.jpg" becomes ".../cover.jpg"
-                        // with timestamp 17. The split is applied to the whole local path, so an
-                        // earlier "_" in a folder name cuts the path there.
+                        // with timestamp 17. The path is cut at its last "_", the one in the file name.
                         if (itemString["coverPath"].ToString().Split('_').Length > 1) {
-                            i.local_cover_path = i.local_cover_path.Split('_')[0] + i.local_cover_path.Substring(i.local_cover_path.LastIndexOf('.'));
+                            i.local_cover_path = i.local_cover_path.Substring(0, i.local_cover_path.LastIndexOf('_')) + i.local_cover_path.Substring(i.local_cover_path.LastIndexOf('.'));
                             i.local_cover_timestamp = int.Parse(((string)itemString["coverPath"]).Split('_')[1].Split('.')[0]);
                         }
 
-                        // Runs for every item without the test above, so a coverPath with no "_"
-                        // throws here and the item is dropped.
-                        i.local_cover_timestamp = int.Parse(itemString["coverPath"].Value.Split('_')[1].Split('.')[0]);
+                        // A coverPath with no "_" keeps timestamp 0.
+                        if (itemString["coverPath"].Value.Split('_').Length > 1) {
+                            i.local_cover_timestamp = int.Parse(itemString["coverPath"].Value.Split('_')[1].Split('.')[0]);
+                        }
                         // Checked again after the cover and content file names are derived,
                         // because those names come from the JSON and not from local_folder.
                         if (!IsInsideFolder(i.local_cover_path, Application.persistentDataPath + "/WR/Contents/") ||
@@ -357,7 +360,7 @@ public class JSONParser : MonoBehaviour {
                 if (hotspotString["backgroundPath"].ToString().Split('_').Length > 1){
                     // Same suffix stripping as item covers. The path is checked again after
                     // stripping, because it changes the final path.
-                    g.backgroundLocalPath = g.backgroundLocalPath.Split('_')[0] + g.backgroundLocalPath.Substring(g.backgroundLocalPath.LastIndexOf('.'));
+                    g.backgroundLocalPath = g.backgroundLocalPath.Substring(0, g.backgroundLocalPath.LastIndexOf('_')) + g.backgroundLocalPath.Substring(g.backgroundLocalPath.LastIndexOf('.'));
                     g.backgroundTimestamp = int.Parse(((string)hotspotString["backgroundPath"]).Split('_')[1].Split('.')[0]);
                     if (!IsInsideFolder(g.backgroundLocalPath, Application.persistentDataPath + "/WR/Contents/")) {
                         throw new ArgumentException("Percorso locale non valido: " + g.backgroundLocalPath);

@@ -381,8 +381,8 @@ public class MANAGER : MonoBehaviour
 
             foreach (JSONParser.gallery _gl in JSONParser.instance.myDB.gallerys)
             {
-                // The first gallery in list order whose id contains the key gives the background.
-                if(_gl.id.Contains(_id.Trim().ToUpper()))
+                // The gallery whose id is the key gives the background.
+                if(_gl.id == _id.Trim().ToUpper())
                 {
                     MenuOrdina.instance.m_background.SetBackgroundDefault();
                     yield return StartCoroutine(MenuOrdina.instance.m_background.ApplyBgdCover(_gl.id, _gl.backgroundTimestamp, _gl.backgroundLocalPath, _gl.backgroundPath));

@@ -18,6 +18,7 @@ public class background_Mgr : MonoBehaviour {
 
     public IEnumerator ApplyBgdCover(string m_key, int m_timestamp, string m_filePath, string m_url)
     {
+        Texture2D m_oldTexture = m_texture;
         // Downloads only when the cached file is not current for this key and timestamp; otherwise
         // the cached copy is read from disk.
         if (!gg_UTILITY.UTILITY.IsFileUpdated(m_key, m_timestamp, m_filePath))
@@ -52,6 +53,10 @@ public class background_Mgr : MonoBehaviour {
         }
 
         m_material.SetTexture("_MainTex", m_texture);
+        // The texture shown before is released once replaced.
+        if (m_oldTexture != null && m_oldTexture != m_texture) {
+            Destroy(m_oldTexture);
+        }
     }
 
     public void SetBackgroundDefault()

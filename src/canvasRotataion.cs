@@ -32,9 +32,8 @@ public class canvasRotataion : MonoBehaviour {
         {
             float angle = Quaternion.Angle(transform.rotation, Camera.main.transform.rotation);
 
-            // This is a raw difference of Euler angles, so it ignores wrap-around. Example: 350
-            // and 10 degrees give 340, which counts as far apart.
-            float angleY = Mathf.Abs(transform.eulerAngles.y - Camera.main.transform.eulerAngles.y);
+            // The shortest difference across 0/360: 350 and 10 degrees give 20.
+            float angleY = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, Camera.main.transform.eulerAngles.y));
 
             // The gap between the 40 and 5 thresholds stops the panel from flickering in and out
             // of following; once caught, it follows until it is within 5 degrees.

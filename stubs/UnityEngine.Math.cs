@@ -79,11 +79,8 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = ((b - a) % 360f + 540f) % 360f - 180f;
-            return a + delta * Clamp01(t);
-        }
+        public static float DeltaAngle(float a, float b) => ((b - a) % 360f + 540f) % 360f - 180f;
+        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
         public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 

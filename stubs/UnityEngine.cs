@@ -198,7 +198,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal bool done;
+        internal bool done, failed;
         internal object waitFor;
         internal float resumeAt;
         internal int frame;
@@ -307,11 +307,13 @@ namespace UnityEngine
             while (true)
             {
                 if (c.done || c.owner.destroyed) { c.done = true; return; }
+                // A routine that threw is not resumed, nor is any routine waiting for it.
+                if (c.waitFor is Coroutine thrown && thrown.failed) { c.done = c.failed = true; return; }
                 try
                 {
                     if (!c.routine.MoveNext()) { c.done = true; return; }
                 }
-                catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+                catch (Exception e) { Debug.LogException(e); c.done = c.failed = true; return; }
                 object current = c.routine.Current;
                 c.frame = Time.frameCount;
                 c.waitFor = current is IEnumerator nested ? c.owner.StartCoroutine(nested) : current;

@@ -29,8 +29,8 @@ public sealed class App : IDisposable
     public static string NewFolder() => Path.Combine(Path.GetTempPath(), "g360t" + Guid.NewGuid().ToString("N"));
 
     /// <summary>Starts on a bucket folder (the sample one by default), or with the server down,
-    /// and runs until the first hall is shown.</summary>
-    public App Start(string bucket = null, int lingua = 0, bool serverDown = false)
+    /// and runs until the first hall is shown, unless told not to wait.</summary>
+    public App Start(string bucket = null, int lingua = 0, bool serverDown = false, bool waitForHall = true)
     {
         Application.persistentDataPath = data;
         var free = new TcpListener(IPAddress.Loopback, 0);
@@ -39,7 +39,7 @@ public sealed class App : IDisposable
         free.Stop();
         if (!serverDown) s3 = new S3Server(bucket ?? Bucket, port);
         scene = Scene.Build("http://127.0.0.1:" + port + "/", lingua);
-        Assert.True(Shown("HALL", 15));
+        if (waitForHall) Assert.True(Shown("HALL", 15));
         return this;
     }
 

@@ -40,6 +40,23 @@ public class CatalogueHallGalleryTests
             Assert.Equal(saved, File.ReadAllText(Path.Combine(data, "SAVEDDATA/db.txt")));
             Assert.Equal(new[] { "1|HOTSPOT1", "2|HOTSPOT2" }, app.Children("Hall"));
         }
+
+        // A reply that fails to parse stops the start, and the saved copy stays for the next one.
+        using (var app = new App(data).Start(App.EditedBucket(db => db.Substring(0, db.Length / 2)), waitForHall: false))
+        {
+            Assert.True(app.Until(() => UnityEngine.Debug.exceptions.Count > 0));
+            Assert.False(JSONParser.instance.dbReady);
+            Assert.Equal(saved, File.ReadAllText(Path.Combine(data, "SAVEDDATA/db.txt")));
+            UnityEngine.Debug.exceptions.Clear();
+        }
+
+        // A catalogue that merely links to an html page is no error page.
+        string linked = App.EditedBucket(db => db.Replace("\"web\": \"\"", "\"web\": \"https://example.com/index.html\""));
+        using (var app = new App(data).Start(linked))
+        {
+            Assert.Equal(File.ReadAllText(Path.Combine(linked, "db/test/db.json")), File.ReadAllText(Path.Combine(data, "SAVEDDATA/db.txt")));
+            Assert.Equal("https://example.com/index.html", JSONParser.instance.myDB.hotspots[2].items[0].external_web);
+        }
     }
 
     [Fact]
@@ -55,10 +72,14 @@ public class CatalogueHallGalleryTests
     public void Catalogue_MalformedHotspotOrItem_IsDroppedAlone()
     {
         string bucket = App.EditedBucket(db => db.Replace("\"featured\": false, \"title\": \"Cities\"", "\"title\": \"Cities\"")
-                                                 .Replace("covers/video3_1700000203.jpg", "covers/video3.jpg"));
+                                                 .Replace("covers/video3_1700000203.jpg", "covers/video3_x.jpg")
+                                                 .Replace("covers/video2_1700000202.jpg", "covers/video2.jpg"));
         using var app = new App().Start(bucket);
         Assert.Equal(new[] { "1|HOTSPOT1" }, app.Children("Hall"));
         Assert.Equal(new[] { "VIDEO1", "VIDEO2" }, JSONParser.instance.myDB.hotspots.Last().items.Select(i => i.id));
+        // A cover name with no "_<timestamp>" is kept as it is, with timestamp 0.
+        var video2 = JSONParser.instance.myDB.hotspots.Last().items[1];
+        Assert.Equal((app.data + "/WR/Contents/HOTSPOTRESOURCES/VIDEO2/videos/video2.jpg", 0), (video2.local_cover_path, video2.local_cover_timestamp));
     }
 
     [Fact]
@@ -108,7 +129,8 @@ public class CatalogueHallGalleryTests
     [Fact]
     public void Gallery_ShowsTheVideosListingItAndGoesBackToTheHall()
     {
-        using var app = new App().Start();
+        // A "_" in the data folder is no timestamp suffix.
+        using var app = new App(App.NewFolder() + "_1").Start();
         app.OpenGallery("1|HOTSPOT1");
         Assert.Equal(new[] { "Waterfall", "Old Town" }, app.Children("Gallery"));
         Assert.Equal("12x12", app.Texture("Waterfall/Cover"));
@@ -116,6 +138,7 @@ public class CatalogueHallGalleryTests
         Assert.Equal(340f, app.Yaw("Gallery/Waterfall"), 1);
         Assert.Equal(20f, app.Yaw("Gallery/Old Town"), 1);
         Assert.Equal("14x7", app.Texture("Background"));
+        Assert.True(File.Exists(app.data + "/WR/Contents/HOTSPOT1/GALLERY1/galleries/gallery1.jpg"));
         var first = app.Find("Gallery/Waterfall");
 
         app.Do("click BtnBackToHall");

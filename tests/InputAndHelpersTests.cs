@@ -28,6 +28,19 @@ public class InputAndHelpersTests
         Assert.Equal("HALL", app.M._uiState);
         Assert.Equal(0f, app.M.imgHighlightCircle.fillAmount);
         Assert.Equal(5f, Vector3.Distance(app.scene.reticle.transform.position, app.scene.head.transform.position), 2);
+
+        // Without the fill image, looking away cancels the timed click too, so looking back
+        // clicks once, two seconds later.
+        var cover = app.Find("1|HOTSPOT1/Cover");
+        cover.GetComponent<Interactive360.HotspotVideoButtonGaze>().m_UsingFillImage = false;
+        int clicks = 0;
+        cover.GetComponent<Button>().onClick.AddListener(() => clicks++);
+        app.Do("look 1|HOTSPOT1", "wait 1");
+        app.scene.head.transform.rotation = Quaternion.Euler(0, 90, 0);
+        app.Do("wait 0.2", "look 1|HOTSPOT1", "wait 1.5");
+        Assert.Equal(0, clicks);
+        app.Do("wait 1");
+        Assert.Equal(1, clicks);
     }
 
     [Fact]

@@ -1,5 +1,9 @@
 // Jobs 4-8: the video info panel, download, delete, play and the player's controls.
+using System;
 using System.IO;
+using System.Net.Security;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +76,13 @@ public class VideoTests
             app.Do("click Waterfall", "click Waterfall/goBtnDownloadStart");
             Assert.True(app.Active("Waterfall/goItemInfoInternetBlock"));
             Assert.True(app.Active("Waterfall/goBtnDownloadStart"));
+
+            // A self-signed certificate is refused for the download.
+            using var key = RSA.Create(2048);
+            var certificate = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1).CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+            var chain = new X509Chain();
+            chain.Build(certificate);
+            Assert.False(app.Item("Waterfall").MyRemoteCertificateValidationCallback(null, certificate, chain, SslPolicyErrors.RemoteCertificateChainErrors));
         }
     }
 

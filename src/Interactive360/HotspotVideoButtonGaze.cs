@@ -113,7 +113,7 @@ namespace Interactive360
                     }
                     else
                     {
-                        StartCoroutine (WaitAndClick ());
+                        m_SelectionFillRoutine = StartCoroutine (WaitAndClick ());
                     }
                 }
 
@@ -121,8 +121,8 @@ namespace Interactive360
             }
             else
             {
-                // Leaving range cancels the fill and resets it to empty.
-                if (isOver && m_IsSelectionRadialActive)
+                // Leaving range cancels the fill, or the timed click, and resets the fill to empty.
+                if (isOver && (m_IsSelectionRadialActive || !m_UsingFillImage))
                 {
                     if (m_SelectionFillRoutine != null)
                         StopCoroutine (m_SelectionFillRoutine);

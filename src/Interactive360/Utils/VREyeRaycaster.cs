@@ -111,9 +111,7 @@ namespace Interactive360.Utils
             // Show the debug ray if required
             if (m_ShowDebugRay)
             {
-                // The debug ray starts at m_Camera, while the cast below starts at
-                // m_CurrentOrigin.
-                Debug.DrawRay(m_Camera.position, m_Camera.forward * m_DebugRayLength, Color.blue, m_DebugRayDuration);
+                Debug.DrawRay(m_CurrentOrigin.position, m_CurrentOrigin.forward * m_DebugRayLength, Color.blue, m_DebugRayDuration);
             }
 
             // added custom controller origin 
