@@ -17,7 +17,7 @@ public class MANAGER : MonoBehaviour
 
 	private bool isInitialized;
 
-	[HeaderAttribute("RIFERIMENTI GAME_OBJECT"), SerializeField]
+	[Header("RIFERIMENTI GAME_OBJECT"), SerializeField]
     GameObject MENU;
     [SerializeField] GameObject goHall;
     [SerializeField] GameObject goHallMenu;
@@ -25,7 +25,7 @@ public class MANAGER : MonoBehaviour
     [SerializeField] GameObject goGalleryMenu;
     [SerializeField] GameObject goVideoPlayer;
 
-	[HeaderAttribute("RIFERIMENTI COMUNI"), SerializeField]
+	[Header("RIFERIMENTI COMUNI"), SerializeField]
     Transform m_camera;
     [SerializeField] AmazonS3Url S3;
     public CanvasGroup fadeImage;
@@ -46,7 +46,7 @@ public class MANAGER : MonoBehaviour
     [SerializeField] CanvasGroup cvgGaze;
     [SerializeField] Transform trReticle;
 
-	[HeaderAttribute("MENU ITEM PREFABS")]
+	[Header("MENU ITEM PREFABS")]
 	public GameObject goItem1Single;
 	public GameObject goItemCircle;
 	public int lingua;
@@ -57,9 +57,9 @@ public class MANAGER : MonoBehaviour
 	public Item_Mgr selected_item;
 	bool hall_done = false;
 
-	[HeaderAttribute("VIDEO PARAMETERS"), SerializeField]
+	[Header("VIDEO PARAMETERS"), SerializeField]
 	public VideoPlayer videoPlayer;
-	private double timeLenght, currentTime;
+	private double timeLength, currentTime;
 	private bool rewind;
 
 
@@ -193,7 +193,7 @@ public class MANAGER : MonoBehaviour
                     yield return null;
                 }
 
-                timeLenght = videoPlayer.length;
+                timeLength = videoPlayer.length;
 
                 // Recenter so the 360 video faces the head's current direction.
                 InputTracking.Recenter();
@@ -541,9 +541,9 @@ public class MANAGER : MonoBehaviour
 			
 			try {
 				VideoPlayerController.instance.txtCurrentTime.text = UTILITY.DoubleToTime(videoPlayer.time, true);
-				VideoPlayerController.instance.txtTotalTime.text = UTILITY.DoubleToTime(timeLenght, true);
+				VideoPlayerController.instance.txtTotalTime.text = UTILITY.DoubleToTime(timeLength, true);
 				// Fill is the fraction played, e.g. frame 300 of 1200 = 0.25.
-				VideoPlayerController.instance.imgFiller.fillAmount = (float)videoPlayer.frame / (float)videoPlayer.frameCount;
+				VideoPlayerController.instance.imgFiller.fillAmount = (float)videoPlayer.frame / videoPlayer.frameCount;
 			} catch (Exception) {
 				
 				throw;
