@@ -141,7 +141,6 @@ public class JSONParser : MonoBehaviour {
     /// </summary>
     IEnumerator ParseMenuElements(string _jsonData)
     {
-        #region TEST_27
         // myDB is replaced at once, so until the loops finish other code sees a partly filled
         // catalogue.
         myDB = new db_data();
@@ -335,19 +334,19 @@ public class JSONParser : MonoBehaviour {
 
 
 
-        hotspotsArray = blob["galleries"].AsArray;
-        for (int j = 0; j < hotspotsArray.Count; j++) {
+        JSONArray galleriesArray = blob["galleries"].AsArray;
+        for (int j = 0; j < galleriesArray.Count; j++) {
             try {
                 g = new gallery();
 
-                JSONNode hotspotString = JSON.Parse(hotspotsArray[j].ToString());
-                g.id = (string)hotspotString["id"];
-                g.name = (string)hotspotString["name"];
-                g.backgroundPath = myDB.resourceBaseFolder + (string)hotspotString["backgroundPath"];
+                JSONNode galleryString = JSON.Parse(galleriesArray[j].ToString());
+                g.id = (string)galleryString["id"];
+                g.name = (string)galleryString["name"];
+                g.backgroundPath = myDB.resourceBaseFolder + (string)galleryString["backgroundPath"];
                 // The background is stored under the folder of the matching hotspot, found by
                 // replacing "GALLERY" with "HOTSPOT" in the id. A null id throws and skips this
                 // gallery.
-                g.backgroundLocalPath = Application.persistentDataPath + "/WR/Contents/" + g.id.Replace("GALLERY","HOTSPOT") + "/" + g.id + "/" + (string)hotspotString["backgroundPath"];
+                g.backgroundLocalPath = Application.persistentDataPath + "/WR/Contents/" + g.id.Replace("GALLERY","HOTSPOT") + "/" + g.id + "/" + (string)galleryString["backgroundPath"];
                 if (!IsInsideFolder(g.backgroundLocalPath, Application.persistentDataPath + "/WR/Contents/")) {
                     throw new ArgumentException("Percorso locale non valido: " + g.backgroundLocalPath);
                 }
@@ -357,20 +356,20 @@ public class JSONParser : MonoBehaviour {
                 }
                 // 0 means the name carried no "_<timestamp>" suffix.
                 g.backgroundTimestamp = 0;
-                if (hotspotString["backgroundPath"].ToString().Split('_').Length > 1){
+                if (galleryString["backgroundPath"].ToString().Split('_').Length > 1){
                     // Same suffix stripping as item covers. The path is checked again after
                     // stripping, because it changes the final path.
                     g.backgroundLocalPath = g.backgroundLocalPath.Substring(0, g.backgroundLocalPath.LastIndexOf('_')) + g.backgroundLocalPath.Substring(g.backgroundLocalPath.LastIndexOf('.'));
-                    g.backgroundTimestamp = int.Parse(((string)hotspotString["backgroundPath"]).Split('_')[1].Split('.')[0]);
+                    g.backgroundTimestamp = int.Parse(((string)galleryString["backgroundPath"]).Split('_')[1].Split('.')[0]);
                     if (!IsInsideFolder(g.backgroundLocalPath, Application.persistentDataPath + "/WR/Contents/")) {
                         throw new ArgumentException("Percorso locale non valido: " + g.backgroundLocalPath);
                     }
                 }
-                g.description = (string)hotspotString["description"];
+                g.description = (string)galleryString["description"];
                
                 myDB.gallerys.Add(g);
             }catch(Exception ex){
-                Debug.LogError("Problemi a creare 1 gallery: " + hotspotsArray[j].ToString() + "\n" + ex.Message);
+                Debug.LogError("Problemi a creare 1 gallery: " + galleriesArray[j].ToString() + "\n" + ex.Message);
             }
         }
 
@@ -381,7 +380,6 @@ public class JSONParser : MonoBehaviour {
         // the cost of a pause on the frame where parsing ends.
         GC.Collect();
         Resources.UnloadUnusedAssets();
-        #endregion
         yield return null;
     }
 
