@@ -86,7 +86,7 @@ public class Item_Mgr : MonoBehaviour
                 if (myItem.type == "gallery")
                 {
                     m_texture = MANAGER.instance.imgIconCircleDefault;
-                    m_sprite = Sprite.Create(m_texture, new Rect(0, 0, m_texture.width, m_texture.height), new Vector2(0f, 0f));
+                    m_sprite = Sprite.Create(m_texture, new Rect(0, 0, m_texture.width, m_texture.height), Vector2.zero);
                 }
                 else if (myItem.type == "video")
                 {
@@ -124,7 +124,7 @@ public class Item_Mgr : MonoBehaviour
         {
             Debug.Log("<color=orange>Icon CARICATA da LOCALE</color>");
             m_texture = LoadTexture(myItem.local_cover_path);
-            m_sprite = Sprite.Create(m_texture, new Rect(0, 0, m_texture.width, m_texture.height), new Vector2(0f, 0f));
+            m_sprite = Sprite.Create(m_texture, new Rect(0, 0, m_texture.width, m_texture.height), Vector2.zero);
         }
 
         try

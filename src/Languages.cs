@@ -132,8 +132,8 @@ public class Languages : MonoBehaviour {
         // The list itself is null-checked, but each entry is not. A missing element in the
         // Inspector list throws and the network labels below keep their old text.
         if (txtConfermaEliminazioneFile != null)
-            foreach(var j in txtConfermaEliminazioneFile)
-                  j.text = confermaEliminazioneFile[id].ToUpper();
+            foreach(var txt in txtConfermaEliminazioneFile)
+                  txt.text = confermaEliminazioneFile[id].ToUpper();
         if (txtInfoSottotitolo != null)
             txtInfoSottotitolo.text = infoSottotitolo[id];
         if (txtInfoDescrizione != null)

@@ -23,7 +23,7 @@ public class MenuOrdina : MonoBehaviour {
     {
         GameObject go = new GameObject();
         go.transform.SetParent(transform);
-        go.transform.localPosition = new Vector3(0f, 0f, 0f);
+        go.transform.localPosition = Vector3.zero;
         go.transform.localEulerAngles = Vector3.zero;
         go.transform.localScale = Vector3.one * 0.4f;
         go.name = _name;

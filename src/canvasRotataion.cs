@@ -30,8 +30,6 @@ public class canvasRotataion : MonoBehaviour {
 
         if(stayVisible)
         {
-            float angle = Quaternion.Angle(transform.rotation, Camera.main.transform.rotation);
-
             // The shortest difference across 0/360: 350 and 10 degrees give 20.
             float angleY = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, Camera.main.transform.eulerAngles.y));
 

@@ -74,7 +74,7 @@ namespace Interactive360.Utils
             SetSliderValue(0f);
 
             // Waits one frame per pass until FillBar sets m_BarFilled.
-            for (; !m_BarFilled; )
+            while (!m_BarFilled)
             {
                 yield return null;
             }
